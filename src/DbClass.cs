@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Data.OleDb;
 using System.Windows.Forms;
 
@@ -50,10 +51,10 @@ namespace TestSql
         {
             try
             {      //初始化数据库连接,连接到MicrosoftJet.OLEDB.4.0驱动通过数据库路径
-                // DbPath is appended as-is, so a path containing a semicolon would be read as a
-                // new connection-string key.
-                string sql = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + DbPath + "";
-                Conn = new OleDbConnection(sql);
+                DbConnectionStringBuilder sql = new DbConnectionStringBuilder();
+                sql["Provider"] = "Microsoft.Jet.OLEDB.4.0";
+                sql["Data Source"] = DbPath;
+                Conn = new OleDbConnection(sql.ConnectionString);
                 Conn.Open();
             }
             catch (Exception)
@@ -69,7 +70,7 @@ namespace TestSql
         /// </summary>
         public static void CloseDb()
         {
-            Conn.Close();
+            Conn?.Close();
         }
 
         /// <summary>

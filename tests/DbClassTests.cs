@@ -32,7 +32,7 @@ namespace TestSql.Tests
         [Fact]
         public void QueryDataRunsStatementsAndReturnsRows()
         {
-            DbClass.DbPath = Path.GetTempFileName();
+            File.WriteAllText(DbClass.DbPath = Path.GetTempPath() + "a;b", "");
             List<string> heard = new List<string>();
             DbClass.SetSql listener = heard.Add;
             DbClass.setSql += listener;
