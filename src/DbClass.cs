@@ -51,10 +51,10 @@ namespace TestSql
         {
             try
             {      //初始化数据库连接,连接到MicrosoftJet.OLEDB.4.0驱动通过数据库路径
-                DbConnectionStringBuilder sql = new DbConnectionStringBuilder();
-                sql["Provider"] = "Microsoft.Jet.OLEDB.4.0";
-                sql["Data Source"] = DbPath;
-                Conn = new OleDbConnection(sql.ConnectionString);
+                DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+                builder["Provider"] = "Microsoft.Jet.OLEDB.4.0";
+                builder["Data Source"] = DbPath;
+                Conn = new OleDbConnection(builder.ConnectionString);
                 Conn.Open();
             }
             catch (Exception)
