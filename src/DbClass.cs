@@ -84,10 +84,10 @@ namespace TestSql
             {
                 OpenDb();
                 //初始化数据适配器，Sql语句，数据库连接
-                OleDbDataAdapter dd = new OleDbDataAdapter(sql, Conn);
+                OleDbDataAdapter adapter = new OleDbDataAdapter(sql, Conn);
                 
                 // The result always lands in a table named "ShowSql" inside the returned set.
-                dd.Fill(ds, "ShowSql");  //将DataSet"ShowSql"
+                adapter.Fill(ds, "ShowSql");  //将DataSet"ShowSql"
 
                 CloseDb();//并自动关闭数据库
                 //如果有方法订阅
