@@ -104,7 +104,7 @@ namespace TestSql
                 // Close on an already closed connection does nothing, so this is harmless after a
                 // failed open.
                 CloseDb();
-                MessageBox.Show(ex.Source.ToString() + "\nSql语法有误,请重新输入!", "操作数据库出错! ");
+                MessageBox.Show(ex.Source + "\nSql语法有误,请重新输入!", "操作数据库出错! ");
             }
             // Never null; after an error the set holds no tables.
             return ds;
